@@ -16,7 +16,7 @@ public class MainMenuScriptNew : MonoBehaviour {
 		ExitDialog.SetActive(false);
 		MainMenuButtons.SetActive(true);
 		// The counter starts at 1 and is incremented on every menu load, so the rate prompt shows
-		// on the 2nd, 5th, 8th load and so on, until rated.
+		// on the 3rd, 6th, 9th load and so on, until rated.
 		int i = PlayerPrefs.GetInt("ShowRateDialog",1);
 		int alreadyrated = PlayerPrefs.GetInt("AlreadyRated");
 		if(alreadyrated == 0  && i%3 == 0){

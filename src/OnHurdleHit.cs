@@ -15,6 +15,6 @@ public class OnHurdleHit : MonoBehaviour {
 	/// Any collision at all ends the level, not only ones with particular tags.
 	/// </summary>
 	void OnCollisionEnter(Collision other){
-		FindObjectOfType<GaldelorBhaiKiFarmaish>().ShowGameOver();
+		FindObjectOfType<GamePlayScript>().ShowGameOver();
 	}
 }

@@ -14,7 +14,7 @@ public class OnObjectDrop : MonoBehaviour {
 	void OnCollisionEnter(Collision other){
 		// Only contact with objects tagged Ground ends the level.
 		if(other.collider.tag.Equals("Ground")){
-			FindObjectOfType<GaldelorBhaiKiFarmaish>().ShowGameOver();
+			FindObjectOfType<GamePlayScript>().ShowGameOver();
 		}
 		
 	}

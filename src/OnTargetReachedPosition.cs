@@ -15,6 +15,6 @@ public class OnTargetReachedPosition : MonoBehaviour {
 	/// Any collider entering the trigger completes the level.
 	/// </summary>
 	void OnTriggerEnter(Collider other){
-		FindObjectOfType<GaldelorBhaiKiFarmaish>().ShowGameComplete();
+		FindObjectOfType<GamePlayScript>().ShowGameComplete();
 	}
 }

@@ -85,7 +85,7 @@ public class ReachedDestinationScript : MonoBehaviour {
 		DashBoardCamera3.SetActive(false);
 		DashBoardCamera4.SetActive(false);
 		ParkingCamera.SetActive(true);
-		FindObjectOfType<GaldelorBhaiKiFarmaish>().ShowGameComplete();
+		FindObjectOfType<GamePlayScript>().ShowGameComplete();
 	}
 	
 	private void MoveCharacterstoDoor(){
