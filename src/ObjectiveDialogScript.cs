@@ -12,7 +12,6 @@ public class ObjectiveDialogScript : MonoBehaviour {
 	public bool isAnimalInBus ;
 
 	void Start () {
-		isAnimalInBus = false;
 		isGameStarted = false;
 		HideAll();
 	}
