@@ -14,7 +14,7 @@ public static class Program {
 	const string PrefsFile = "PlayerPrefs.txt";
 	static readonly Dictionary<string, Action> buttons = new Dictionary<string, Action>();
 	static readonly Dictionary<GameObject, string> states = new Dictionary<GameObject, string>();
-	static List<Behaviour> startDisabled = new List<Behaviour>();
+	static List<Behaviour> startDisabled;
 
 	public static void Main() {
 		if (File.Exists(PrefsFile)) {
@@ -211,8 +211,9 @@ public static class Program {
 		stop.transform.position = new Vector3(-20, 0, 30);
 		stop.transform.localEulerAngles = new Vector3(0, 180, 0);
 		for (var i = 1; i <= 3; i++) {
-			Add<SWS.splineMove>("Passenger" + i, stop.gameObject).enabled = false;
-			Obj("Passenger" + i).AddComponent<Animation>();
+			var passenger = Add<SWS.splineMove>("Passenger" + i, stop.gameObject);
+			passenger.enabled = false;
+			passenger.gameObject.AddComponent<Animation>();
 		}
 		Bar(stop.gameObject);
 		Make("parking path", stop.gameObject);
@@ -240,8 +241,11 @@ public static class Program {
 	static void Wire() {
 		foreach (var script in Host.objects.SelectMany(g => g.components).OfType<MonoBehaviour>()) {
 			foreach (var field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+				if (field.GetValue(script) != null) {
+					continue;
+				}
 				var g = Host.objects.Where(o => o.name == field.Name).OrderBy(o => o.transform.parent == script.transform ? 0 : 1).FirstOrDefault();
-				if (field.GetValue(script) == null && g != null) {
+				if (g != null) {
 					field.SetValue(script, field.FieldType == typeof(GameObject) ? g : g.components.FirstOrDefault(field.FieldType.IsInstanceOfType));
 				}
 			}
