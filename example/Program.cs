@@ -16,6 +16,11 @@ public static class Program {
 	static readonly Dictionary<GameObject, string> states = new Dictionary<GameObject, string>();
 	static List<Behaviour> startDisabled;
 
+	// The project's own tags, as its tag settings would define them.
+	static Program() {
+		Host.tags.AddRange(new[] { "Truck", "Ground" });
+	}
+
 	public static void Main() {
 		if (File.Exists(PrefsFile)) {
 			foreach (var line in File.ReadAllLines(PrefsFile)) {

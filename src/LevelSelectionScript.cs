@@ -9,12 +9,12 @@ public class LevelSelectionScript : MonoBehaviour {
 	public Image Levelimg;
 	void Start () {
 
-		// totalLevels counts unlocked levels and defaults to 1, so the highest unlocked index is
-		// val-1.
-		int val = PlayerPrefs.GetInt("totalLevels", 1);
+		// totalLevels counts unlocked levels and defaults to 1, and passes the level count once the
+		// last level is beaten, so the highest unlocked index is val-1 within the levels there are.
+		int val = Mathf.Min(PlayerPrefs.GetInt("totalLevels", 1), levelimages.Length);
 		PlayerPrefs.SetInt("CurrentLeve1",val-1);
 		// Set initial Image 
-		Levelimg.sprite = levelimages[PlayerPrefs.GetInt("totalLevels", 1)-1];
+		Levelimg.sprite = levelimages[val-1];
 	}
 	
 	public void LevelButtonClicked(int level){

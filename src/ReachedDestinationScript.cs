@@ -97,6 +97,6 @@ public class ReachedDestinationScript : MonoBehaviour {
 		ParkingCamera.SetActive(false);
 		MainCamera.SetActive(true);
 		// Clearing the tag keeps this spot from being treated as a target again.
-		this.transform.tag = string.Empty;
+		this.transform.tag = "Untagged";
 	}
 }

@@ -123,6 +123,9 @@ public class Jobs : Play {
 		Assert.Equal("Gameplay1", Application.loadedLevelName);
 		Commands("load LevelSelection", "tap Back");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		PlayerPrefs.SetInt("totalLevels", 4);
+		Commands("load LevelSelection", "tap Next");
+		Assert.Equal("Gameplay3", Application.loadedLevelName);
 	}
 
 	[Fact]

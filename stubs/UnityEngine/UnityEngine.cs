@@ -90,16 +90,31 @@ namespace UnityEngine {
 		}
 	}
 
+	public class UnityException : Exception {
+		public UnityException(string message) : base(message) {
+		}
+	}
+
 	public class GameObject : Object {
 		public readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
-		public string tag = "Untagged";
+		string tagName = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 
 		public GameObject(string name) {
 			this.name = name;
 			transform = AddComponent<Transform>();
 			Host.objects.Add(this);
+		}
+
+		public string tag {
+			get => tagName;
+			set {
+				if (!Host.tags.Contains(value)) {
+					throw new UnityException("Tag: " + value + " is not defined.");
+				}
+				tagName = value;
+			}
 		}
 
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -182,6 +197,12 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime = 0.02f;
 		public static float time;
+	}
+
+	public static class Mathf {
+		public static int Min(int a, int b) {
+			return Math.Min(a, b);
+		}
 	}
 
 	public static class Random {
@@ -304,6 +325,8 @@ namespace UnityEngine {
 	// The host's part: the scene's objects, and one frame of 0.02 s.
 	public static class Host {
 		public static readonly List<GameObject> objects = new List<GameObject>();
+		// Unity's built-in tags; the project adds its own.
+		public static readonly List<string> tags = new List<string> { "Untagged", "Respawn", "Finish", "EditorOnly", "MainCamera", "Player", "GameController" };
 		internal static readonly List<Object> doomed = new List<Object>();
 		static int frame;
 
